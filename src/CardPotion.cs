@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Potion pickup; any state but Idle becomes Destroy.
+/// </summary>
+class CardPotion : CardBase
+{
+    private DataPotion m_data;
+
+    public override void SetData(DataCard data)
+    {
+        m_data = data as DataPotion;
+        Type = m_data.Type;
+        HP = new CardStat(m_data.hp, fixup: false);
+        Data = m_data;
+        NotifyDataChange();
+    }
+
+    public override void InitSkills()
+    {
+        base.InitSkills();
+        foreach (var skill in Skills)
+        {
+            // Every skill on this card is taken to be a SkillPotion.
+            var weaponSkill = skill as SkillPotion;
+            weaponSkill.Init(m_data);
+        }
+    }
+
+    public override void ChangeState(eCardState state)
+    {
+        if (state != eCardState.Idle)
+        {
+            state = eCardState.Destroy;
+        }
+        base.ChangeState(state);
+    }
+}
