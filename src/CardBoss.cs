@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasyScene;
 
 class CardBoss : CardMonster
 {

@@ -11,7 +11,7 @@ class CardGold : CardBase
     {
         m_data = data as DataGold;
         Type = data.Type;
-        Gold = new CardStat(m_data.GetRandom(), fixup: false);
+        Gold = new CardStat(m_data.GetRandom(), keepBase: false);
         Data = m_data;
         NotifyDataChange();
     }

@@ -1,4 +1,3 @@
-using EasyScene;
 using UnityEngine;
 using UnityEngine.UI;
 

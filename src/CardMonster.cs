@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using EasyScene;
 
 class CardMonster : CardBase
 {

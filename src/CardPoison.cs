@@ -11,7 +11,7 @@ class CardPoison : CardBase
     {
         m_data = data as DataPoison;
         Type = m_data.Type;
-        Damage = new CardStat(m_data.tick_damage, fixup: false);
+        Damage = new CardStat(m_data.tick_damage, keepBase: false);
         Data = m_data;
         NotifyDataChange();
     }

@@ -13,7 +13,7 @@ class CardPoisonView : CardView
         m_data = param.card.Data as DataPoison;
         ShowProps(false);
         // The Turn prop's stat is replaced with the poison duration instead of the card's Block.
-        CardStat stat = new CardStat(m_data.duration, fixup: false);
+        CardStat stat = new CardStat(m_data.duration, keepBase: false);
         CardProperty prop = m_props[(int)ePropType.Turn] as CardProperty;
         prop.SetStat(stat);
         prop.Show(true);

@@ -11,7 +11,7 @@ class CardPotion : CardBase
     {
         m_data = data as DataPotion;
         Type = m_data.Type;
-        HP = new CardStat(m_data.hp, fixup: false);
+        HP = new CardStat(m_data.hp, keepBase: false);
         Data = m_data;
         NotifyDataChange();
     }

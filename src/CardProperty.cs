@@ -14,7 +14,7 @@ public class CardProperty : IPropertyView
     private Scaler     m_scaler ;
     private int        m_prevValue ;
 
-    public CardProperty( GameObject parent, string name, CardStat stat, bool showMax )
+    public CardProperty( GameObject parent, string name, CardStat stat, bool showMax = false )
     {
         m_object  = GameObjectUtil.FindObjectInChildren( parent, name ) ;
 

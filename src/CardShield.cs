@@ -11,7 +11,7 @@ class CardShield : CardBase
     {
         m_data = data as DataShield;
         Type = m_data.Type;
-        Armor = new CardStat(m_data.armor, fixup: false);
+        Armor = new CardStat(m_data.armor, keepBase: false);
         Data = m_data;
         NotifyDataChange();
     }

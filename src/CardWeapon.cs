@@ -11,7 +11,7 @@ class CardWeapon : CardBase
     {
         m_data = data as DataWeapon;
         Type = m_data.Type;
-        Damage = new CardStat(m_data.damage, fixup: false);
+        Damage = new CardStat(m_data.damage, keepBase: false);
         Data = m_data;
         NotifyDataChange();
     }

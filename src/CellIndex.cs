@@ -16,6 +16,9 @@ public struct CellIndex {
 
   public CellIndex( CellCount c ): this( c.row, c.col ) {}
 
+  public int row;
+  public int col;
+
   // 符号を逆にする
   public CellIndex Invert() {
     return new CellIndex( -row, -col );

@@ -60,7 +60,7 @@ public class DataLoader : MonoBehaviour
         foreach (var pair in Cards) {
             var type  = pair.Key;
             var group = pair.Value;
-            Debug.Log(string.Format("Valid Check {0}", type.ToString()));
+            Debug.Log(string.Format("Valid Check {0} : {1}", type.ToString(), group.IsValid()));
         }
     }
 

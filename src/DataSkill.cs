@@ -15,7 +15,7 @@ public class DataSkill : IData
     /// Builds a skill in code with an empty sprite and no tooltip; both name and type_name take the
     /// enum name.
     /// </summary>
-    public DataSkill(eSkillType type, int cool)
+    public DataSkill(eSkillType type, int cool = 0)
     {
         Type = type;
         SpriteNormal = TextureUtil.emptySprite;

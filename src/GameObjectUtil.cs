@@ -15,7 +15,7 @@ internal static class GameObjectUtil
 	/// <summary>
 	/// Returns default(T), which is null for reference types, when no object has the name.
 	/// </summary>
-	public static T FindComponentInChildren<T>(GameObject parent, string name)
+	public static T FindComponentInChildren<T>(this GameObject parent, string name)
 	{
 		var obj = FindObjectInChildren(parent, name);
 		if (obj == null)

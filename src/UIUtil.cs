@@ -33,12 +33,12 @@ public static class UIUtil
 		SetVisible(gameObject, !visible);
 	}
 
-	public static void SetVisible(Behaviour behaviour, bool on)
+	public static void SetVisible(this Behaviour behaviour, bool on)
 	{
 		SetVisible(behaviour.gameObject, on);
 	}
 
-	public static void SetVisible(GameObject gameObject, bool on)
+	public static void SetVisible(this GameObject gameObject, bool on)
 	{
 		gameObject.SetActive(on);
 	}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public interface ICard
+{
+	Stage Stage { get; }
+	GameObject GameObject { get; }
+	Vector3 Position { get; }
+	eCardType Type { get; }
+
+	CellIndex Index { get; }
+	int Row { get; }
+	int Col { get; }
+
+	eCardState State { get; }
+	CardStat HP { get; }
+	CardStat Damage { get; }
+	CardStat Armor { get; }
+	CardStat Block { get; }
+	CardStat Score { get; }
+	CardStat Gold { get; }
+
+	DataCard Data { get; }
+	ICardView View { get; }
+	IInventory Inventory { get; }
+	ISkill[] Skills { get; }
+	ISkill CurrentSkill { get; }
+
+	void SetData(DataCard data);
+	void SetIndex(CellIndex index);
+	void NotifyDataChange();
+	void AddListener(CardDataChangedDelegate onDataChanged);
+	void ChangeState(eCardState state);
+	bool IsAlive();
+	bool IsLootable();
+	bool IsDestroyed();
+	bool IsNeighbor(ICard card);
+	bool IsAttackable(ICard target);
+	void GiveScore();
+	void DecideLoot();
+	void OnLoot();
+	bool Give(IConsume consume);
+	void Attach(IEquip equip);
+	void Detach(eEquipType type);
+	IEquip GetEquip(eEquipType type);
+	void InitSkills();
+	void SetSkill(int index);
+	SkillResult UseSkill(ICard target);
+	bool HasBuff(eBuffType type);
+	void AddBuff(IBuff buff);
+	void RemoveBuff(IBuff buff);
+	void RemoveBuff(eBuffType type);
+	void ClearBuff();
+	IBuff GetBuff(eBuffType type);
+	void OnTurnChanged(int turn);
+}

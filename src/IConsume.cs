@@ -1,0 +1,7 @@
+public interface IConsume
+{
+	DataCard Data { get; }
+	int Number { get; }
+
+	bool Use();
+}

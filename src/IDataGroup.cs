@@ -1,0 +1,4 @@
+public interface IDataGroup
+{
+	void PostSerialize();
+}

@@ -1,0 +1,10 @@
+public interface IEquip
+{
+	eEquipType Type { get; }
+	ClampedInt HP { get; }
+	ClampedInt Damage { get; }
+	ClampedInt Armor { get; }
+	DataCard Data { get; }
+
+	void Append(IEquip other);
+}

@@ -1,0 +1,5 @@
+public interface IInventoryView
+{
+	void SetOwner(ICard owner);
+	void RefreshSlotRange(int from, int to);
+}

@@ -1,0 +1,5 @@
+public interface IPropertyView
+{
+	void Show(bool on);
+	void Refresh(bool force = false);
+}

@@ -1,0 +1,5 @@
+public enum eAchievementType
+{
+	FirstMove,
+	FirstStageClear,
+}

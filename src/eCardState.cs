@@ -1,0 +1,8 @@
+public enum eCardState
+{
+	None,
+	Normal,
+	Idle,
+	Loot,
+	Destroy,
+}

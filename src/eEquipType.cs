@@ -1,0 +1,5 @@
+public enum eEquipType
+{
+	Weapon,
+	Shield,
+}

@@ -1,0 +1,5 @@
+public enum eGameType
+{
+	None,
+	Single4x4,
+}

@@ -1,0 +1,10 @@
+public enum ePropType
+{
+	None,
+	HP,
+	Damage,
+	Armor,
+	Gold,
+	Turn,
+	Poison,
+}

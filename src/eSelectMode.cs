@@ -1,0 +1,5 @@
+public enum eSelectMode
+{
+	Normal,
+	Skill,
+}

@@ -1,0 +1,6 @@
+public enum eSkillContinue
+{
+	None,
+	Continue,
+	Stop,
+}

@@ -1,0 +1,20 @@
+public enum eSkillType
+{
+	Invalid = -1,
+	None,
+	SkipTurn,
+	HeroAttack,
+	MonsterAttack,
+	Heart,
+	Poison,
+	Antidote,
+	Potion,
+	Shield,
+	Weapon,
+	Random,
+	Gold,
+	Blocker,
+	Trash,
+	Throw,
+	Dash,
+}
