@@ -106,7 +106,7 @@ abstract class SkillBase : MonoBehaviour, ISkill
     }
 
     /// <summary>
-    /// The target must be unblocked, in state None, and exactly one unit step away from the caster.
+    /// The target must be unblocked, in state Normal, and exactly one unit step away from the caster.
     /// </summary>
     public virtual bool IsAttackable(ICard target)
     {
@@ -120,7 +120,7 @@ abstract class SkillBase : MonoBehaviour, ISkill
             return false;
         }
 
-        if (eCardState.None != target.State)
+        if (eCardState.Normal != target.State)
         {
             return false;
         }
