@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine's UI Text (not Unity's code): a label; preferredWidth is an estimate of
+// half a font size a character over the longest line.
+using System.Linq;
+
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+
+        public float preferredWidth
+        {
+            get { return (text ?? "").Split('\n').Max(line => line.Length) * fontSize * 0.5f; }
+        }
+    }
+}
