@@ -16,23 +16,32 @@ static class Program
         string data = Environment.GetEnvironmentVariable("CARDGAME_DATA");
         if (string.IsNullOrEmpty(data))
             data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CardGame");
-        Directory.CreateDirectory(data);
+        Start(data);
 
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            Command(line);
+    }
+
+    /// <summary>Resets the engine on the save folder, loads MenuScene and runs a second of frames.</summary>
+    internal static void Start(string data)
+    {
+        Directory.CreateDirectory(data);
         EngineHost.Reset(data);
         EngineHost.ScenesFolder = Path.Combine(AppContext.BaseDirectory, "Scenes");
         EngineHost.LoadScene("MenuScene");
         EngineHost.RunSeconds(1);
+        s_heardFX = 0;
+    }
 
-        string line;
-        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
-        {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            if (words[0] == "quit") break;
-            try { Run(words); }
-            catch (Exception e) { Debug.LogError(e); } // the engine logs a handler's exception and goes on
-            EngineHost.RunSeconds(1);
-        }
+    /// <summary>Runs one typed command, then a second of frames.</summary>
+    internal static void Command(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        try { Run(words); }
+        catch (Exception e) { Debug.LogError(e); } // the engine logs a handler's exception and goes on
+        EngineHost.RunSeconds(1);
     }
 
     static void Run(string[] w)
@@ -75,7 +84,7 @@ static class Program
     }
 
     // Active objects depth first with their depth, in hierarchy order.
-    static IEnumerable<(GameObject go, int depth)> Walk()
+    internal static IEnumerable<(GameObject go, int depth)> Walk()
     {
         var stack = new Stack<(GameObject, int)>(EngineHost.RootObjects().Reverse().Select(go => (go, 0)));
         while (stack.Count > 0)
@@ -101,7 +110,7 @@ static class Program
 
     // One line per active object that holds a Text, an Image with a sprite or a Selectable, and per
     // ancestor of one (so that the tree reads), indented by depth.
-    static void Show()
+    internal static void Show()
     {
         var all = Walk().ToList();
         var shown = new HashSet<GameObject>();
