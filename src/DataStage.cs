@@ -107,15 +107,15 @@ public class DataStage : IData
         }
 
         // The last running total is the overall weight. The pick falls in [0, total), and the
-        // first type whose running total is at least the pick wins. Example: Monster 10 and Potion
-        // 5 give totals 10 and 15; a pick of 10 returns Monster and a pick of 11 returns Potion.
+        // first type whose running total is above the pick wins. Example: Monster 10 and Potion
+        // 5 give totals 10 and 15; a pick of 9 returns Monster and a pick of 10 returns Potion.
         var dice_max = dices.Values.Last();
         var pick = Random.Range(0, dice_max);
         foreach (var item in dices)
         {
             // Types whose running total is still 0 are skipped, so leading zero weights are never
             // picked.
-            if (0 < item.Value && pick <= item.Value)
+            if (0 < item.Value && pick < item.Value)
             {
                 return item.Key;
             }
