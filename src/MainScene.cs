@@ -110,7 +110,7 @@ public class MainScene : MonoBehaviour
                     GVar.Sound.PlayClick();
 
                     // 선택 모드일 때만 사용
-                    m_selectMode.Reset();
+                    FindObjectOfType<SkillPanel>().ResetSkillSelectMode();
                 }
                 else
                 {
