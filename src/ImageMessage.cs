@@ -128,14 +128,6 @@ public class ImageMessage: MonoBehaviour {
   }
 
   void FixedUpdate () {
-    // 現時点でオーバーヘッド→キューイングがある場合、取り出し
-    if( m_current == null && 0 < m_queue.Count ) {
-      ImageMessageParam param = m_queue[ 0 ];
-      m_queue.RemoveAt( 0 );
-
-      Show( param );
-    }
-    
     // 現時点で現在位置がある場合に更新
     if( m_current != null ) {
       // 処理時間分加算、計算
@@ -150,6 +142,15 @@ public class ImageMessage: MonoBehaviour {
       if( Setting.IsFinished() ) {
         Hide();
       }
+    }
+
+    // 現時点でオーバーヘッド→キューイングがある場合、取り出し
+    // (after Hide: a hidden message gets no further FixedUpdate to take it out)
+    if( m_current == null && 0 < m_queue.Count ) {
+      ImageMessageParam param = m_queue[ 0 ];
+      m_queue.RemoveAt( 0 );
+
+      Show( param );
     }
   }
 
