@@ -16,7 +16,6 @@ public interface ICard
 	CardStat Damage { get; }
 	CardStat Armor { get; }
 	CardStat Block { get; }
-	CardStat Score { get; }
 	CardStat Gold { get; }
 
 	DataCard Data { get; }
@@ -31,25 +30,17 @@ public interface ICard
 	void AddListener(CardDataChangedDelegate onDataChanged);
 	void ChangeState(eCardState state);
 	bool IsAlive();
-	bool IsLootable();
 	bool IsDestroyed();
-	bool IsNeighbor(ICard card);
 	bool IsAttackable(ICard target);
-	void GiveScore();
-	void DecideLoot();
 	void OnLoot();
 	bool Give(IConsume consume);
 	void Attach(IEquip equip);
-	void Detach(eEquipType type);
 	IEquip GetEquip(eEquipType type);
 	void InitSkills();
 	void SetSkill(int index);
 	SkillResult UseSkill(ICard target);
 	bool HasBuff(eBuffType type);
 	void AddBuff(IBuff buff);
-	void RemoveBuff(IBuff buff);
 	void RemoveBuff(eBuffType type);
-	void ClearBuff();
 	IBuff GetBuff(eBuffType type);
-	void OnTurnChanged(int turn);
 }

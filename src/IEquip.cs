@@ -4,7 +4,6 @@ public interface IEquip
 	ClampedInt HP { get; }
 	ClampedInt Damage { get; }
 	ClampedInt Armor { get; }
-	DataCard Data { get; }
 
 	void Append(IEquip other);
 }

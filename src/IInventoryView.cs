@@ -1,5 +1,4 @@
 public interface IInventoryView
 {
 	void SetOwner(ICard owner);
-	void RefreshSlotRange(int from, int to);
 }

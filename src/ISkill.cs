@@ -1,7 +1,5 @@
 public interface ISkill
 {
-	Stage Stage { get; }
-	int Index { get; }
 	DataSkill Data { get; }
 	eSkillType Type { get; }
 	int Priority { get; }
