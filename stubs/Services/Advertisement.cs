@@ -22,8 +22,5 @@ namespace UnityEngine.Advertisements
 		{
 			options.resultCallback?.Invoke(IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed);
 		}
-
-		// For tests: back to not initialized.
-		public static void Reset() { s_gameId = null; }
 	}
 }
