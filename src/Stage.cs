@@ -153,11 +153,16 @@ public class Stage : MonoBehaviour {
         }
         else if (target.State == eCardState.Loot)
         {
-            OnLootContact(target);
+            // A loot card that is not next to the hero is refused like a far Normal card.
+            if(!OnLootContact(target))
+            {
+                GVar.Sound.PlayMiss();
+                return;
+            }
         }
 
         GVar.GS.UnlockAchievement(eAchievementType.FirstMove);
-        // Any tap on a card in another state also reaches this line and counts as a turn.
+        // A refused tap has returned above; any other tap reaches this line and counts as a turn.
         AddTurn();
     }
 
@@ -276,14 +281,14 @@ public class Stage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only a card one step from the hero can be collected; anything further is ignored silently.
+    /// Only a card one step from the hero can be collected; returns false for anything further.
     /// </summary>
-    private void OnLootContact(ICard target)
+    private bool OnLootContact(ICard target)
     {
         CellIndex heroOffset = target.Index - m_hero.Index;
         if (!heroOffset.IsUnit())
         {
-            return;
+            return false;
         }
 
         target.OnLoot();
@@ -299,6 +304,7 @@ public class Stage : MonoBehaviour {
         // Removed before the move so its cell is free for the hero.
         Cards.RemoveCard(target);
         Move.MoveCells(moveInfos.ToArray(), OnCellMoved);
+        return true;
     }
 
     /// <summary>

@@ -80,10 +80,14 @@ public class MainSceneTests
         var blocker = Put(stage, eCardType.Blocker);
         var trash = Put(stage, eCardType.Trash, -1);
 
+        var ground = Put(stage, eCardType.Blocker, -2);
+        ground.ChangeState(eCardState.Loot); // as a blocker whose count ran out turns to ground
+
         Tap(stage.Cards.GetCard(new CellIndex(0, 0)));
         Tap(blocker);
+        Tap(ground);
         Assert.Equal(1, stage.Turn);
-        Assert.Equal(2, Fx().Count(x => x == "Sounds/miss"));
+        Assert.Equal(3, Fx().Count(x => x == "Sounds/miss"));
 
         var buttons = new[] { trash, stage.Cards.GetCard(new CellIndex(1, 1)) }
             .Select(c => GameObjectUtil.FindObjectInChildren(c.GameObject, "Button"));
