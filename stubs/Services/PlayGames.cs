@@ -57,15 +57,11 @@ namespace GooglePlayGames
 			return Instance;
 		}
 
-		// Kept state, open to tests: board id -> user id -> best score; achievement id -> progress;
-		// user id -> name of the known users (the local player; tests may add others).
+		// Kept state, open to tests: board id -> user id -> best score; achievement id -> progress.
 		public readonly Dictionary<string, Dictionary<string, long>> Leaderboards = new Dictionary<string, Dictionary<string, long>>();
 		public readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
-		public readonly Dictionary<string, string> UserNames = new Dictionary<string, string>();
 
 		readonly Profile m_local = new Profile { id = "local_player", userName = "Player" };
-
-		PlayGamesPlatform() { UserNames[m_local.id] = m_local.userName; }
 
 		public ILocalUser localUser => m_local;
 
@@ -94,8 +90,8 @@ namespace GooglePlayGames
 
 		public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
 		{
-			callback(userIDs.Distinct().Where(UserNames.ContainsKey)
-				.Select(id => (IUserProfile)new Profile { id = id, userName = UserNames[id] }).ToArray());
+			// The local player is the only user known here.
+			callback(userIDs.Distinct().Where(id => id == m_local.id).Select(id => (IUserProfile)m_local).ToArray());
 		}
 
 		public void LoadScores(string board, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
@@ -110,7 +106,7 @@ namespace GooglePlayGames
 			Console.WriteLine("Leaderboard " + board);
 			int rank = 1;
 			foreach (var score in Top(board))
-				Console.WriteLine(rank++ + ". " + UserNames.GetValueOrDefault(score.userID, score.userID) + " " + score.value);
+				Console.WriteLine(rank++ + ". " + m_local.userName + " " + score.value);
 		}
 
 		IEnumerable<IScore> Top(string board)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UI Text (not Unity's code): a label; preferredWidth is an estimate of
-// half a font size a character over the longest line.
+// 7 pixels a character over the longest line.
 using System.Linq;
 
 namespace UnityEngine.UI
@@ -7,11 +7,10 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
 
         public float preferredWidth
         {
-            get { return (text ?? "").Split('\n').Max(line => line.Length) * fontSize * 0.5f; }
+            get { return (text ?? "").Split('\n').Max(line => line.Length) * 7f; }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_persistent = new List<UnityAction>();
         readonly List<UnityAction> m_calls = new List<UnityAction>();
 
-        public void AddPersistentListener(UnityAction call) { m_persistent.Add(call); }
+        internal void AddPersistentListener(UnityAction call) { m_persistent.Add(call); }
         public void AddListener(UnityAction call) { m_calls.Add(call); }
         public void RemoveAllListeners() { m_calls.Clear(); }
 
@@ -26,7 +26,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_persistent = new List<UnityAction<T0>>();
         readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
 
-        public void AddPersistentListener(UnityAction<T0> call) { m_persistent.Add(call); }
+        internal void AddPersistentListener(UnityAction<T0> call) { m_persistent.Add(call); }
         public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
         public void RemoveAllListeners() { m_calls.Clear(); }
 

@@ -4,18 +4,15 @@ namespace UnityEngine
 {
     public class Texture2D : Object
     {
-        public int width, height;
-        public static Texture2D blackTexture { get; } = new Texture2D { name = "black", width = 4, height = 4 };
+        public static Texture2D blackTexture { get; } = new Texture2D { name = "black" };
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { name = texture.name, texture = texture, rect = rect, pivot = pivot };
+            => new Sprite { name = texture.name, rect = rect };
     }
 
     public class AudioClip : Object

@@ -1,12 +1,9 @@
-// Stand-in for the Unity engine's script attributes (not Unity's code): SerializeField marks a private field the
-// loaders fill and Instantiate copies; RequireComponent makes AddComponent add the required component first.
+// Stand-in for the Unity engine's script attribute RequireComponent (not Unity's code): AddComponent adds the
+// required component first.
 using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {

@@ -13,11 +13,9 @@ namespace UnityEngine
         public Transform transform => m_gameObject.m_transform;
         public override string name { get => m_gameObject.name; set => m_gameObject.name = value; }
 
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>();
     }
 
     public class Behaviour : Component

@@ -118,7 +118,7 @@ namespace UnityEngine
 
         static bool IsStubType(Type t) => t.Assembly == typeof(Object).Assembly;
 
-        /// <summary>The fields the engine serializes: public ones and [SerializeField] ones, not [NonSerialized]
+        /// <summary>The fields the engine serializes: public ones, not [NonSerialized]
         /// (in the stand-in's own types every field that is not [NonSerialized]).</summary>
         static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
@@ -126,7 +126,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(Declared))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (IsStubType(t) || (f.IsPublic && !f.IsInitOnly) || f.IsDefined(typeof(SerializeField), false))
+                    if (IsStubType(t) || (f.IsPublic && !f.IsInitOnly))
                         yield return f;
                 }
         }
@@ -199,7 +199,7 @@ namespace UnityEngine
         }
 
         /// <summary>A copy of a field value: objects of the copied tree become their copies, lists, arrays and
-        /// serializable classes are copied, delegates on copied objects are rebound to the copies.</summary>
+        /// serializable classes are copied.</summary>
         static object Clone(object value, Dictionary<Object, Object> map)
         {
             switch (value)
@@ -207,12 +207,6 @@ namespace UnityEngine
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
                 case string _: return value;
-                case Delegate d:
-                    Delegate result = null;
-                    foreach (var one in d.GetInvocationList())
-                        result = Delegate.Combine(result, one.Target is Object t && map.TryGetValue(t, out var mt)
-                            ? Delegate.CreateDelegate(one.GetType(), mt, one.Method) : one);
-                    return result;
                 case Array a:
                     var arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) arr.SetValue(Clone(a.GetValue(i), map), i);

@@ -28,7 +28,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_active;
         public bool activeInHierarchy
         {

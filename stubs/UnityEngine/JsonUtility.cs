@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's JsonUtility (not Unity's code): reads JSON into public and [SerializeField]
-// fields through Newtonsoft.Json.
+// Stand-in for the Unity engine's JsonUtility (not Unity's code): reads JSON into public fields through
+// Newtonsoft.Json.
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         static readonly JsonSerializerSettings s_settings = new JsonSerializerSettings
         {
-            ContractResolver = new UnityContractResolver(fieldsOnly: true),
+            ContractResolver = new UnityContractResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 

@@ -25,12 +25,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine.m_done = true;
-            m_coroutines.Remove(routine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var co in m_coroutines) co.m_done = true;

@@ -35,11 +35,5 @@ namespace UnityEngine
             => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 
         public static bool HasKey(string key) => Data.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            if (File.Exists(FilePath)) File.Delete(FilePath);
-        }
     }
 }

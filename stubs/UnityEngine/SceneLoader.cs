@@ -18,7 +18,7 @@ namespace UnityEngine
     {
         static readonly JsonSerializer s_serializer = JsonSerializer.Create(new JsonSerializerSettings
         {
-            ContractResolver = new UnityContractResolver(fieldsOnly: false),
+            ContractResolver = new UnityContractResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         });
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();

@@ -13,7 +13,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Vector3 eulerAngles;
 
-        public Transform parent { get => m_parent; set => SetParent(value); }
+        public Transform parent => m_parent;
         public Transform root => m_parent == null ? this : m_parent.root;
         public int childCount => m_children.Count;
         public Transform GetChild(int index) => m_children[index];
