@@ -28,7 +28,6 @@ static class Program
     {
         Directory.CreateDirectory(data);
         EngineHost.Reset(data);
-        EngineHost.ScenesFolder = Path.Combine(AppContext.BaseDirectory, "Scenes");
         EngineHost.LoadScene("MenuScene");
         EngineHost.RunSeconds(1);
         s_heardFX = 0;
