@@ -145,7 +145,6 @@ public class ImageMessage: MonoBehaviour {
     }
 
     // 現時点でオーバーヘッド→キューイングがある場合、取り出し
-    // (after Hide: a hidden message gets no further FixedUpdate to take it out)
     if( m_current == null && 0 < m_queue.Count ) {
       ImageMessageParam param = m_queue[ 0 ];
       m_queue.RemoveAt( 0 );

@@ -229,7 +229,7 @@ public class MainSceneTests
     {
         var stage = Begin();
         var hero = stage.Cards.Hero;
-        var inventory = hero.Inventory;
+        var inventory = (InventoryHero)hero.Inventory;
         Tap(Put(stage, eCardType.Potion));
         Tap(Put(stage, eCardType.Antidote));
         Tap(Put(stage, eCardType.Potion)); // full: the third slot is locked

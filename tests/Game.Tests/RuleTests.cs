@@ -200,7 +200,7 @@ public class RuleTests
     public void InventoryKeepsTheLockedSlotEmptyCountsItFullAndEmptiesASlotOnlyWhenUsed()
     {
         var hero = StartMain().Cards.Hero;
-        var inventory = hero.Inventory;
+        var inventory = (InventoryHero)hero.Inventory;
         var potion = new ConsumePotion(hero, (DataPotion)GVar.Data.Cards[eCardType.Potion].PickRandom(1));
         Assert.True(inventory.Add(potion) && inventory.Add(potion));
         Assert.True(inventory.IsFull());
