@@ -243,13 +243,13 @@ public class CardFactory
 	}
 
 	/// <summary>
-	/// Keeps m_prevBossSpawnTurn, so ChangeBalance may still see an earlier boss spawn as newer
-	/// than the death turn.
+	/// Clears both boss turns, so an earlier boss spawn no longer starts the after_boss scaling.
 	/// </summary>
 	public void Reset()
 	{
 		SetAllDictionary(ref m_spawned, 0);
 		SetAllDictionary(ref m_waiting, 0);
+		m_prevBossSpawnTurn = 0;
 		m_prevBossDeadTurn = 0;
 	}
 

@@ -168,7 +168,7 @@ public class Stage : MonoBehaviour {
 
     /// <summary>
     /// Each turn adds 1 to Turn and StageTurn and adds the level's score; also called when an
-    /// inventory item is used.
+    /// inventory item is used. While a move or the refill is pending, the refill ends the game.
     /// </summary>
     public void AddTurn()
     {
@@ -176,7 +176,7 @@ public class Stage : MonoBehaviour {
         Props.AddStageTurn(1);
         Props.AddScore(Data.score);
 
-        if(IsFinished())
+        if(IsFinished() && !Move.Moving && !m_coroutine)
         {
             ProcessFinish();
         }
@@ -242,6 +242,7 @@ public class Stage : MonoBehaviour {
     /// </summary>
     private void OnPostNormalContact(SkillResult attackerResult)
     {
+        bool looted = false;
         foreach (ICard target in attackerResult.targets)
         {
             if (!target.IsAlive())
@@ -250,9 +251,15 @@ public class Stage : MonoBehaviour {
                 // A destroyed card is collected on the spot, which starts its own move and refill.
                 if(target.IsDestroyed())
                 {
-                    OnLootContact(target);
+                    looted |= OnLootContact(target);
                 }
             }
+        }
+
+        // The collection's move and refill stand in for the ones below.
+        if (looted)
+        {
+            return;
         }
 
         if (attackerResult.HasMove())

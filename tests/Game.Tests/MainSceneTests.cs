@@ -298,6 +298,7 @@ public class MainSceneTests
     public void J19_AtZeroHPTheBoardFreezesAndRetryStartsANewBoardWithAnAdEveryFifthTime()
     {
         var stage = Begin();
+        Put(stage, eCardType.Boss); // spawned at turn 1 of this game
         for (int i = 0; i < 10; i++)
             Play.Do("click Skill1");
         Assert.All(Program.Walk().Where(x => x.go.name == "Button" && x.go.transform.parent.name.StartsWith("CardPrefab")),
@@ -327,6 +328,25 @@ public class MainSceneTests
         {
             Console.SetError(stderr);
         }
+
+        // The last game's boss does not scale this game's monsters at turn 7.
+        for (int i = 0; i < 6; i++)
+            Play.Do("click Skill1");
+        Assert.Contains(Put(stage, eCardType.Monster).Data, GVar.Data.Cards[eCardType.Monster].GetJson());
+
+        // Killed by a counterattack, or by the poison's tick on collecting gold: the game ends once.
+        int dead = Fx().Count(x => x == "Sounds/dead");
+        for (int i = 0; i < 3; i++)
+            Play.Do("click Skill1");
+        Tap(Put(stage, eCardType.Monster));
+        Assert.Equal(dead + 1, Fx().Count(x => x == "Sounds/dead"));
+        Play.Do("click Yes");
+        for (int i = 0; i < 9; i++)
+            Play.Do("click Skill1");
+        Tap(Put(stage, eCardType.Poison));
+        Tap(Put(stage, eCardType.Gold));
+        Assert.False(stage.Cards.Hero.IsAlive());
+        Assert.Equal(dead + 2, Fx().Count(x => x == "Sounds/dead"));
     }
 
     // J21 leaderboard and achievements (the stage clear one is in J15)
