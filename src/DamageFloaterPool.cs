@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pools floating pop-ups per kind; a kind with no free instance gets a new one, which is never
-/// added to the pool.
+/// Pools floating pop-ups per kind; a kind with no free instance gets a new one, which is added
+/// to the pool.
 /// </summary>
 public class DamageFloaterPool : MonoBehaviour
 {
@@ -110,7 +110,9 @@ public class DamageFloaterPool : MonoBehaviour
             return floater;
         }
 
-        return Create(prefab);
+        floater = Create(prefab);
+        list.Add(floater);
+        return floater;
     }
 
     private DamageFloater GetActive(ref List<DamageFloater> list)

@@ -398,5 +398,13 @@ public class MainSceneTests
         Tap(monster); // the floater rose above the card, and is back in the pool: hidden, free for the next
         Assert.Contains(floaters, f => f.transform.GetChild(0).GetComponent<Text>().text != "" && f.transform.position.y > at.y);
         Assert.All(floaters, f => Assert.False(f.enabled || f.gameObject.activeSelf));
+
+        for (int i = 0; i < 2; i++) // two HP pop-ups at once, twice: the pool of one grows by one
+        {
+            stage.DamageFloaterPool.PushHP(at, 1);
+            stage.DamageFloaterPool.PushHP(at, 1);
+            Play.Do("wait 0");
+        }
+        Assert.Equal(floaters.Count + 1, Resources.FindObjectsOfTypeAll<DamageFloater>().Count(f => f.gameObject.scene.name != null));
     }
 }
