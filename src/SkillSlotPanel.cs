@@ -46,9 +46,8 @@ internal class SkillSlotPanel : MonoBehaviour
 
     private void InitSprite()
     {
-        // InitSprite reads m_skill.Data even when the skill failed IsValid. A null skill will
-        // throw here.
-        m_image.sprite = m_skill.Data.SpriteNormal;
+        // A slot with no skill shows the empty sprite.
+        m_image.sprite = m_skill != null ? m_skill.Data.SpriteNormal : TextureUtil.emptySprite;
     }
 
     bool IsValid()

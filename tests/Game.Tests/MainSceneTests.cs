@@ -291,6 +291,10 @@ public class MainSceneTests
         Assert.Equal(new CellIndex(0, 2), stage.Cards.Hero.Index);
         Assert.True(monster.HP < hp);
         Assert.Equal("0/4", TextOf("Skill2"));
+
+        Play.Find("Skill2").GetComponent<SkillSlotPanel>().SetSkill(null); // a slot cleared of its skill
+        Assert.Equal("", TextOf("Skill2"));
+        Assert.False(Play.Find("Skill2").GetComponent<Button>().interactable);
     }
 
     // J19 death and retry
