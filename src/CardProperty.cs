@@ -153,8 +153,8 @@ public class CardProperty : IPropertyView
     private Vector2 FlipRatioY( Vector2 pos )
     {
         float newX = pos.x ;
-        // Only y of exactly 0 maps to 1; every other value, even 0.5, becomes 0.
-        float newY = ( pos.y == 0 ) ? 1 : 0 ;
+        // 0 and 1 swap; 0.5 stays 0.5.
+        float newY = 1 - pos.y ;
         return new Vector2( newX, newY ) ;
     }
 }    

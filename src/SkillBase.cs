@@ -100,6 +100,17 @@ abstract class SkillBase : MonoBehaviour, ISkill
         return true;
     }
 
+    /// <summary>
+    /// Leaves the turn changes it joined in Init, so a destroyed card's skill is not called again.
+    /// </summary>
+    private void OnDestroy()
+    {
+        if (null != this.Stage)
+        {
+            this.Stage.Props.OnTurnChanged -= OnTurnChanged;
+        }
+    }
+
     public virtual bool IsUsable()
     {
         return m_remainTurn <= 0;
