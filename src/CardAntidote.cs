@@ -21,8 +21,8 @@ class CardAntidote : CardBase
         foreach (var skill in Skills)
         {
             // Every skill on this card is taken to be a SkillAntidote.
-            var weaponSkill = skill as SkillAntidote;
-            weaponSkill.Init(m_data);
+            var antidoteSkill = skill as SkillAntidote;
+            antidoteSkill.Init(m_data);
         }
     }
 

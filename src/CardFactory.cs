@@ -62,9 +62,9 @@ public class CardFactory
 				CellIndex index = new CellIndex(r, c);
 				// The middle cell is picked by integer division, e.g. 5 rows by 5 columns gives
 				// (2,2); it is where the hero card goes.
-				bool row = (index.row == m_count.row / 2);
-				bool col = (index.col == m_count.col / 2);
-				bool isMiddle = (row && col);
+				bool isMiddleRow = (index.row == m_count.row / 2);
+				bool isMiddleCol = (index.col == m_count.col / 2);
+				bool isMiddle = (isMiddleRow && isMiddleCol);
 
 				DataCard data = PickCardData(isMiddle);
 
@@ -139,11 +139,11 @@ public class CardFactory
 	{
 		DataStageBalance data = null;
 		int level = 0;
-		int stActionDataCnt = GVar.Data.Stages.GetLastLevel();
+		int lastLevel = GVar.Data.Stages.GetLastLevel();
 
 		// Past the last listed level, growth follows StageTurn / data.turn, e.g. StageTurn 25 with
 		// turn 10 gives level 2.
-		if (stActionDataCnt <= m_stage.Level)
+		if (lastLevel <= m_stage.Level)
 		{
 			data = GVar.Data.Stages.last;
 

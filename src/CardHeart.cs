@@ -22,8 +22,8 @@ class CardHeart : CardBase
         foreach (var skill in Skills)
         {
             // Every skill on this card is taken to be a SkillHeart.
-            var weaponSkill = skill as SkillHeart;
-            weaponSkill.Init(m_data);
+            var heartSkill = skill as SkillHeart;
+            heartSkill.Init(m_data);
         }
     }
 

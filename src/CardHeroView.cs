@@ -10,7 +10,7 @@ class CardHeroView : CardView
 {
     private CardHero m_hero;
     private CardHeroSetting m_setting;
-    private Tinter m_damage;
+    private Tinter m_damageTinter;
     private int m_prevHP;
 
     protected override void Awake()
@@ -21,7 +21,7 @@ class CardHeroView : CardView
         m_spriteAnim.IntervalMin = m_setting.IdleAnimIntervalMin;
         m_spriteAnim.IntervalMax = m_setting.IdleAnimIntervalMax;
 
-        m_damage = GameObjectUtil.FindComponentInChildren<Tinter>(canvas.gameObject, "DamageTinter");
+        m_damageTinter = GameObjectUtil.FindComponentInChildren<Tinter>(canvas.gameObject, "DamageTinter");
         m_prevHP = 0;
 
         ChangeBackground(m_setting.BackgroundImage);
@@ -62,7 +62,7 @@ class CardHeroView : CardView
         // The tint fires only when HP goes down, not when it goes up.
         if (m_hero.HP < m_prevHP)
         {
-            m_damage.StartCount(1);
+            m_damageTinter.StartCount(1);
         }
         m_prevHP = m_hero.HP;
     }

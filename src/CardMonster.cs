@@ -59,18 +59,18 @@ class CardMonster : CardBase
 	{
 		var isLootAlready = false;
 		if (!IsBoss()) {
-			var notBoss = UnityEngine.Random.Range(0, 100) == 0;
-			var mayBeBoss = false;
+			var rareTrash = UnityEngine.Random.Range(0, 100) == 0;
+			var bossTrash = false;
 			if (m_bossExist) {
 				var boss = FindObjectOfType<CardBoss>();
 				if (boss != null) {
 					var total = 10000;
-					mayBeBoss = UnityEngine.Random.Range(0, total) < (int)(total * 0.35f);
+					bossTrash = UnityEngine.Random.Range(0, total) < (int)(total * 0.35f);
 				}
 			}
 
 			// If no trash data exists, falls through to the normal loot roll.
-			if (notBoss || mayBeBoss) {
+			if (rareTrash || bossTrash) {
 				var trash = GVar.Data.Trashes.Any();
 				if (trash != null) {
 					Stage.Cards.Register(Index, trash);

@@ -31,7 +31,7 @@ public class CardMove
 	{
 		m_stage = stage;
 		m_moving = new HashSet<CellIndex>();
-		m_onMoved = OnMoveFinished;
+		m_onMoved = OnCardMoved;
 		m_onMoveFinished = null;
 	}
 
@@ -73,7 +73,7 @@ public class CardMove
 
 	}
 
-	private void OnMoveFinished(ICard card)
+	private void OnCardMoved(ICard card)
 	{
 		m_moving.Remove(card.Index);
 		card.View.RemoveMovedListener(m_onMoved);

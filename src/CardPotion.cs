@@ -22,8 +22,8 @@ class CardPotion : CardBase
         foreach (var skill in Skills)
         {
             // Every skill on this card is taken to be a SkillPotion.
-            var weaponSkill = skill as SkillPotion;
-            weaponSkill.Init(m_data);
+            var potionSkill = skill as SkillPotion;
+            potionSkill.Init(m_data);
         }
     }
 

@@ -23,8 +23,8 @@ class CardShield : CardBase
         {
             // Every skill on this card is taken to be a SkillShield; a skill of any other kind
             // gives null here.
-            var weaponSkill = skill as SkillShield;
-            weaponSkill.Init(m_data);
+            var shieldSkill = skill as SkillShield;
+            shieldSkill.Init(m_data);
         }
     }
 

@@ -156,9 +156,9 @@ public class CardStat
         }
 
         // Adds at most the room left, e.g. 7/10 with 5 to give takes 3 and passes 2 on.
-        int sub = Mathf.Min( target.max - target.value, value ) ;
-        target.Add( sub ) ;
-        value = value - sub ;
+        int add = Mathf.Min( target.max - target.value, value ) ;
+        target.Add( add ) ;
+        value = value - add ;
     }
 
     public int Remove( int value )

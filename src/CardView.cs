@@ -230,12 +230,12 @@ public class CardView : MonoBehaviour, ICardView
         Vector2 from = m_param.start + (Vector2)m_moveFrom * m_param.interval;
         Vector2 to = m_param.start + (Vector2)m_moveTo * m_param.interval;
         // Clamped so that an overshooting frame lands exactly on the target.
-        float sec = Mathf.Clamp01(m_elapsedMoveSec / m_moveSec);
-        m_transform.anchoredPosition = Vector2.Lerp(from, to, sec);
+        float ratio = Mathf.Clamp01(m_elapsedMoveSec / m_moveSec);
+        m_transform.anchoredPosition = Vector2.Lerp(from, to, ratio);
         // Keeps the animator's start position on the card as it slides, so an animation that
         // starts mid-move begins from there.
         m_animator.SetStartPosition(m_transform.anchoredPosition);
-        if (1 <= sec)
+        if (1 <= ratio)
         {
             // The arrival cell becomes the new origin, and the timer is cleared before listeners
             // run, so a listener may start a new Move safely.

@@ -104,7 +104,7 @@ public class DamageFloaterPool : MonoBehaviour
 
     private DamageFloater GetOrCreate(ref List<DamageFloater> list, GameObject prefab)
     {
-        DamageFloater floater = GetActive(ref list);
+        DamageFloater floater = GetInactive(ref list);
         if (floater != null)
         {
             return floater;
@@ -115,7 +115,7 @@ public class DamageFloaterPool : MonoBehaviour
         return floater;
     }
 
-    private DamageFloater GetActive(ref List<DamageFloater> list)
+    private DamageFloater GetInactive(ref List<DamageFloater> list)
     {
         foreach (DamageFloater floater in list)
         {

@@ -96,10 +96,10 @@ public abstract class DataCardGroup
 
     public void Link(DataTooltipGroup tooltips)
     {
-        foreach (var array in m_data.Values) {
-            foreach (var cards in array) {
-                var tooltip = tooltips.Find(cards.tooltip);
-                cards.SetTooltip(tooltip);
+        foreach (var cards in m_data.Values) {
+            foreach (var card in cards) {
+                var tooltip = tooltips.Find(card.tooltip);
+                card.SetTooltip(tooltip);
             }
         }
     }

@@ -125,16 +125,16 @@ public class DataStage : IData
 
     /// <summary>
     /// Scales each weight by mult raised to the number already waiting, then stores running sums.
-    /// Example: count 10, mult 1.5 and 2 waiting give 22.5, rounded up to 23.
+    /// Example: weight 10, mult 1.5 and 2 waiting give 22.5, rounded up to 23.
     /// </summary>
-    private Dictionary<eCardType, int> GetAccumulated(Dictionary<eCardType, int> exist)
+    private Dictionary<eCardType, int> GetAccumulated(Dictionary<eCardType, int> waiting)
     {
         var ret = new Dictionary<eCardType, int>();
         var accumulated = 0;
         foreach (var item in this.m_dices)
         {
             var type = item.Key;
-            var count = item.Value;
+            var weight = item.Value;
 
             var mult = 1f;
             if (m_dicesMult.TryGetValue(type, out mult))
@@ -142,20 +142,20 @@ public class DataStage : IData
                 var exponent = 1;
                 // TryGetValue sets exponent to 0 when the type is absent, so a type with none
                 // waiting keeps its base weight.
-                exist.TryGetValue(type, out exponent);
+                waiting.TryGetValue(type, out exponent);
                 double t = Mathf.Pow(mult, exponent);
-                double value = count * t;
+                double value = weight * t;
 
                 // Caps each scaled weight before it is converted back to int.
-                var MAX_INT = 153391689;
-                if (MAX_INT <= value)
+                var maxWeight = 153391689;
+                if (maxWeight <= value)
                 {
-                    value = MAX_INT;
+                    value = maxWeight;
                 }
-                count = Mathf.CeilToInt((float)value);
+                weight = Mathf.CeilToInt((float)value);
             }
 
-            accumulated += count;
+            accumulated += weight;
             ret[type] = accumulated;
         }
         return ret;

@@ -152,7 +152,7 @@ public class GameService : MonoBehaviour
 
 		PlayGamesPlatform.Instance.LoadScores(id, LeaderboardStart.TopScores, count, LeaderboardCollection.Public, LeaderboardTimeSpan.Daily, (LeaderboardScoreData data) =>
 		{
-			foreach (var iter in data.Scores)
+			foreach (var score in data.Scores)
 			{
 				// count is captured by the callback and counts down here, so no more than the
 				// requested number of scores are kept.
@@ -161,7 +161,7 @@ public class GameService : MonoBehaviour
 					break;
 				}
 
-				Scores.Add(iter);
+				Scores.Add(score);
 			}
 
 			// also load users.

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 public class ImageMessageParam {
-  public ImageMessageParam( Sprite s, string t ) {
-    Sprite = s;
-    Text = t;
+  public ImageMessageParam( Sprite sprite, string text ) {
+    Sprite = sprite;
+    Text = text;
   }
 
   public Sprite Sprite { get; private set; }
@@ -155,14 +155,14 @@ public class ImageMessage: MonoBehaviour {
 
   void SetAlpha( float alpha ) {
     // 画像表示透明度セット　
-    Color image = m_image.color;
-    image.a = alpha;
-    m_image.color = image;
+    Color imageColor = m_image.color;
+    imageColor.a = alpha;
+    m_image.color = imageColor;
 
     // テキスト表示透明度セット
-    Color text = m_text.color;
-    text.a = alpha;
-    m_text.color = text;
+    Color textColor = m_text.color;
+    textColor.a = alpha;
+    m_text.color = textColor;
   }
 
   void OnClick() {

@@ -44,7 +44,7 @@ class InventorySlotPanel : MonoBehaviour
             return;
         }
 
-        bool needRefresh = m_consume != null;
+        bool hadConsume = m_consume != null;
         m_consume = consume;
         bool hasSlot = m_consume != null;
         Sprite sprite = hasSlot ? m_consume.Data.Sprite : TextureUtil.emptySprite;
@@ -55,7 +55,7 @@ class InventorySlotPanel : MonoBehaviour
         SetText(text);
 
         // The scale effect plays only when an item appears in a slot that was empty.
-        bool updateScale = (!needRefresh && hasSlot);
+        bool updateScale = (!hadConsume && hasSlot);
         if (updateScale)
         {
             m_scaler.StartUpdate();

@@ -142,8 +142,8 @@ public class MainDialog : YesNoDialog
         SetSubject(string.Empty);
 
         // 파일에서 읽어온다
-        string prec = GVar.Data.Texts.Find("inventory_unlock_text");
-        string msg = string.Format(prec, GVar.Game.InventoryUnlockGold);
+        string format = GVar.Data.Texts.Find("inventory_unlock_text");
+        string msg = string.Format(format, GVar.Game.InventoryUnlockGold);
 
         SetText(msg);
         SetYesDelegate(() =>

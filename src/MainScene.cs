@@ -60,16 +60,16 @@ public class MainScene : MonoBehaviour
 
         // Every key is routed to one handler, but OnKeyUp only acts on Escape. The other
         // registered keys reach it and are ignored.
-        var toggle = new KeyEventDispatcher.Handler(OnKeyUp);
+        var onKeyUp = new KeyEventDispatcher.Handler(OnKeyUp);
 
-        GVar.KeyEvent.Register(KeyCode.Escape, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.F1, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.F2, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.F5, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.Equals, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.Plus, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.Minus, KeyEvent.eTypes.KeyUp, toggle);
-        GVar.KeyEvent.Register(KeyCode.I, KeyEvent.eTypes.KeyUp, toggle);
+        GVar.KeyEvent.Register(KeyCode.Escape, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.F1, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.F2, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.F5, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.Equals, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.Plus, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.Minus, KeyEvent.eTypes.KeyUp, onKeyUp);
+        GVar.KeyEvent.Register(KeyCode.I, KeyEvent.eTypes.KeyUp, onKeyUp);
     }
 
     // 스케일러 초기화

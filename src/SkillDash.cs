@@ -16,25 +16,25 @@ class SkillDash : SkillBase
         GVar.Sound.PlayDash();
 
         var gameCellSize = GVar.Game.GetGameCellSize();
-        var call = target.Index - m_caster.Index;
+        var direction = target.Index - m_caster.Index;
         ICard[] foundCards = null;
         var toIndex = target.Index;
-        if (call.HasLeft())
+        if (direction.HasLeft())
         {
             toIndex = new CellIndex(target.Row, 0);
             foundCards = Stage.Cards.GetCardsInRow(target.Row, toIndex.col, m_caster.Col - 1);
         }
-        else if (call.HasRight())
+        else if (direction.HasRight())
         {
             toIndex = new CellIndex(target.Row, gameCellSize.col - 1);
             foundCards = Stage.Cards.GetCardsInRow(target.Row, m_caster.Col + 1, toIndex.col);
         }
-        else if (call.HasUp())
+        else if (direction.HasUp())
         {
             toIndex = new CellIndex(gameCellSize.row - 1, target.Col);
             foundCards = Stage.Cards.GetCardsInCol(target.Col, m_caster.Row + 1, toIndex.row);
         }
-        else if (call.HasDown())
+        else if (direction.HasDown())
         {
             toIndex = new CellIndex(0, target.Col);
             foundCards = Stage.Cards.GetCardsInCol(target.Col, toIndex.row, m_caster.Row - 1);
@@ -43,7 +43,7 @@ class SkillDash : SkillBase
         // The dash costs 1 armor, taken before the attack value is read.
         m_caster.Armor.Remove(1);
         // Moves the damage number back one card toward the caster.
-        var bounceOffset = new Vector3(call.col * target.View.Width, call.row * target.View.Height, 0);
+        var bounceOffset = new Vector3(direction.col * target.View.Width, direction.row * target.View.Height, 0);
 
         SkillResult ret = SkillResult.Stop;
         // The caller moves the caster to this edge cell.
@@ -73,8 +73,8 @@ class SkillDash : SkillBase
                 // Random cards are transformed instead of damaged, and the new card is reported in
                 // spawned.
                 var skill = card.Skills[0] as SkillRandom;
-                var c = skill.Transform();
-                ret.spawned.Add(c);
+                var newCard = skill.Transform();
+                ret.spawned.Add(newCard);
             }
         }
 

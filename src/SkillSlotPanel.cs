@@ -76,16 +76,16 @@ internal class SkillSlotPanel : MonoBehaviour
     {
         if (IsValid() && 0 < m_skill.MaxCool)
         {
-            // dif is the charge progress. MaxCool 3 with RemainCool 1 shows "2/3" at half alpha,
+            // charge is the recharge progress. MaxCool 3 with RemainCool 1 shows "2/3" at half alpha,
             // and pulses only on reaching 0 or full.
-            int dif = m_skill.MaxCool - m_skill.RemainCool;
-            bool changed = dif != m_prevCharge;
-            bool zero = dif == 0;
-            bool full = dif == m_skill.MaxCool;
+            int charge = m_skill.MaxCool - m_skill.RemainCool;
+            bool changed = charge != m_prevCharge;
+            bool zero = charge == 0;
+            bool full = charge == m_skill.MaxCool;
 
-            m_prevCharge = dif;
+            m_prevCharge = charge;
             m_text.color = full ? GetColor(1f) : GetColor(0.5f);
-            m_text.text = $"{dif}/{m_skill.MaxCool}";
+            m_text.text = $"{charge}/{m_skill.MaxCool}";
 
             if (changed)
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public delegate void StageLevelChangedDelegete(int level);
-public delegate void StageTurnChangedDelegate(int score);
+public delegate void StageTurnChangedDelegate(int turn);
 public delegate void StageScoreChangedDelegate(int score);
 public delegate void StageGoldChangedDelegate(int gold);
 
@@ -428,45 +428,45 @@ public class Stage : MonoBehaviour {
 
         if (unitDir.row != 0)
         {
-            int max = from.row;
+            int current = from.row;
             for (; ; )
             {
-                CellIndex testIndex = new CellIndex(max, from.col);
+                CellIndex testIndex = new CellIndex(current, from.col);
                 ICard card = Cards.GetCard(testIndex);
                 if (card != null && 0 < (int)card.Block)
                 {
-                    to.row = max - unitDir.row;
+                    to.row = current - unitDir.row;
                     break;
                 }
 
-                if (max == to.row)
+                if (current == to.row)
                 {
                     break;
                 }
 
-                max += unitDir.row;
+                current += unitDir.row;
             }
         }
 
         if (unitDir.col != 0)
         {
-            int max = from.col;
+            int current = from.col;
             for (; ; )
             {
-                CellIndex testIndex = new CellIndex(from.row, max);
+                CellIndex testIndex = new CellIndex(from.row, current);
                 ICard card = Cards.GetCard(testIndex);
                 if (card != null && 0 < (int)card.Block)
                 {
-                    to.col = max - unitDir.col;
+                    to.col = current - unitDir.col;
                     break;
                 }
 
-                if (max == to.col)
+                if (current == to.col)
                 {
                     break;
                 }
 
-                max += unitDir.col;
+                current += unitDir.col;
             }
         }
 

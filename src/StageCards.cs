@@ -107,7 +107,7 @@ public class StageCards
         }
 
         m_cards.Remove(card);
-        // Immediate destroy, so GetCard and GetEmptyCards see the cell as free in the same frame.
+        // Immediate destroy, so GetCard and GetEmptyCells see the cell as free in the same frame.
         UnityEngine.Object.DestroyImmediate(card.GameObject);
     }
 
@@ -134,7 +134,7 @@ public class StageCards
 
     public void CreateEmptyCards()
     {
-        CellIndex[] empties = GetEmptyCards();
+        CellIndex[] empties = GetEmptyCells();
         foreach (CellIndex index in empties)
         {
             ICard newCard = m_factory.CreateCard(index, false);
@@ -213,7 +213,7 @@ public class StageCards
         Hero.transform.SetAsLastSibling();
     }
 
-    private CellIndex[] GetEmptyCards()
+    private CellIndex[] GetEmptyCells()
     {
         List<CellIndex> empties = new List<CellIndex>();
         for (int row = 0; row <= MaxIndex.row; ++row)

@@ -76,19 +76,19 @@ public class YesNoDialog : MonoBehaviour
 
 	public void SetYesText(string text)
 	{
-		var text2 = m_yes.GetComponentInChildren<Text>();
-		if (text2 != null)
+		var label = m_yes.GetComponentInChildren<Text>();
+		if (label != null)
 		{
-			text2.text = text;
+			label.text = text;
 		}
 	}
 
 	public void SetNoText(string text)
 	{
-		var text2 = m_no.GetComponentInChildren<Text>();
-		if (text2 != null)
+		var label = m_no.GetComponentInChildren<Text>();
+		if (label != null)
 		{
-			text2.text = text;
+			label.text = text;
 		}
 	}
 
