@@ -88,7 +88,6 @@ internal class CharacterInfoPanel : MonoBehaviour
     private void SetSprite(string path)
     {
         // 에셋으로 부터 이미지를 로드한다
-        var sprite = Resources.Load<Sprite>(path);
-        m_portrait.sprite = sprite;
+        m_portrait.sprite = Resources.Load<Sprite>(path);
     }
 }

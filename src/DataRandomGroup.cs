@@ -62,8 +62,7 @@ public class DataRandomGroup : DataCardGroup
             var type = (int)item.SpawnType;
             if (0 <= type && type < ret.Length)
             {
-                var dice = item.dice;
-                ret[type] += dice;
+                ret[type] += item.dice;
             }
         }
         return ret;
@@ -82,8 +81,7 @@ public class DataRandomGroup : DataCardGroup
 
         foreach (DataRandom card in this.data)
         {
-            var item = card as DataRandom;
-            if (!m_types.Contains(item.SpawnType))
+            if (!m_types.Contains(card.SpawnType))
             {
                 return false;
             }

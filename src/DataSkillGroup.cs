@@ -37,8 +37,7 @@ public class DataSkillGroup : IDataGroup
             type = "none";
         }
 
-        var ret = data.Find((DataSkill x) => { return x.type_name == type; });
-        return ret;
+        return data.Find((DataSkill x) => { return x.type_name == type; });
     }
 
     /// <summary>

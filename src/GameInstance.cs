@@ -50,7 +50,6 @@ public class GameInstance : MonoBehaviour
 
     public int GetGameCellCount()
     {
-        var cellSize = GetGameCellSize() ;
-        return cellSize.Size() ;
+        return GetGameCellSize().Size() ;
     }
 }

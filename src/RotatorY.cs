@@ -26,7 +26,7 @@ internal class RotatorY : MonoBehaviour
 	void FixedUpdate()
 	{
 		Vector3 angles = m_transform.eulerAngles;
-		float degree = DegreePerSec * (Time.fixedDeltaTime / 1.0f);
+		float degree = DegreePerSec * Time.fixedDeltaTime;
 		angles.y = m_transform.eulerAngles.y + degree;
 		m_transform.eulerAngles = angles;
 	}

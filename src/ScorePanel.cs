@@ -219,9 +219,8 @@ public class ScorePanel : MonoBehaviour
 
         GVar.GS.ReportScore(m_scoreValue);
 
-        OnGameUserLoaded then = () => InitTopScores();
         // Loads the top 3 total scores and rebuilds the list once the users are loaded.
-        GVar.GS.LoadScores(eScoreType.Score_Total, 3, null, then, true);
+        GVar.GS.LoadScores(eScoreType.Score_Total, 3, null, InitTopScores, true);
 
         // The timer is reset after the request is issued. It does not wait for the results.
         m_remainScoreUpdate = ScoreUpdateInterval;

@@ -44,8 +44,7 @@ internal class SkillHeroAttack : SkillBase
 		PlayAttackAnimation(m_caster, target.Index);
 		PlayDamagedAnimation(target);
 
-		string log = string.Format("HP {0}->{1}, Armor {2}->{3}", prevHP, (int)target.HP, prevArmor, (int)target.Armor);
-		Debug.Log(log);
+		Debug.Log(string.Format("HP {0}->{1}, Armor {2}->{3}", prevHP, (int)target.HP, prevArmor, (int)target.Armor));
 
 		return SkillResult.Continue;
 	}

@@ -253,8 +253,7 @@ internal class SkillPanel : MonoBehaviour
 
         // Real time is used so the hold still counts while the game is paused. Holding 0.5 seconds
         // opens the tooltip.
-        float curPoint = Time.realtimeSinceStartup;
-        float diff = curPoint - m_downPoint;
+        float diff = Time.realtimeSinceStartup - m_downPoint;
 
         // 0.5초간 스킬이 다운 상태이면 툴팁창을 연다
         if (diff < 0.5f)

@@ -17,8 +17,7 @@ internal class SkillPoison : SkillBase
 		int remain = 0;
 		int newVal = data.duration * data.tick_damage;
 
-		IBuff buff = target.GetBuff(eBuffType.Poison);
-		BuffPoison prevBuff = buff as BuffPoison;
+		BuffPoison prevBuff = target.GetBuff(eBuffType.Poison) as BuffPoison;
 
 		if (prevBuff != null)
 		{

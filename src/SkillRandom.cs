@@ -52,8 +52,6 @@ internal class SkillRandom : SkillBase
 	{
 		CellIndex index = m_caster.Index;
 		Stage.Cards.RemoveCard(m_caster);
-		eCardType type = m_data.SpawnType;
-		ICard newCard = Stage.Cards.CreateCard(type, index, true);
-		return newCard;
+		return Stage.Cards.CreateCard(m_data.SpawnType, index, true);
 	}
 }

@@ -17,7 +17,7 @@ public class Tutorial : MonoBehaviour
 
         m_texts = new List<Text>();
         // Collects Text1 to Text254 in order, so Text{i} sits at index i-1.
-        for (var i = 1; i < 255; i = 1 + i)
+        for (var i = 1; i < 255; ++i)
         {
             var childName = string.Format("Text{0}", i);
             var text = GameObjectUtil.FindComponentInChildren<Text>(this, childName);
