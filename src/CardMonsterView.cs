@@ -46,8 +46,7 @@ class CardMonsterView : CardView
 			ShowSprite(false);
 		}
 		else if (isNormal) {
-			// Index 4 assumes at least five props exist in the base view.
-			m_props[4].Show(false);
+			m_props[(int)ePropType.Gold].Show(false);
 			SetSprite(m_monsterData.Sprite);
 		}
 

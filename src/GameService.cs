@@ -89,9 +89,9 @@ public class GameService : MonoBehaviour
 		ReportGold(props.Gold);
 
 		// 캐릭터별 스코어 갱신.
-		int offset = 4;
-		// Hero IDs start at 1 and the first character leaderboard is enum value 4, so hero 1 maps
-		// to 4 and hero 5 maps to 8, assuming that enum order.
+		int offset = (int)eScoreType.Score_Character1;
+		// Hero IDs start at 1, so hero 1 maps to Score_Character1 and hero 5 to Score_Character5,
+		// assuming that enum order.
 		var characterType = (eScoreType)(offset + GVar.Game.HeroID - 1);
 		ReportLeaderboard(characterType, props.Score);
 	}
