@@ -50,7 +50,7 @@ public class DataRandomGroup : DataCardGroup
     public int[] GetDices(int group)
     {
         var ret = new int[14];
-        for (var i = 0; i < ret.Length; i = 1 + i)
+        for (var i = 0; i < ret.Length; ++i)
         {
             ret[i] = 0;
         }

@@ -59,7 +59,7 @@ public class DataStageGroup : IDataGroup
             return null;
         }
 
-        for (var i = 0; i < data.Count; i = 1 + i)
+        for (var i = 0; i < data.Count; ++i)
         {
             var item = data[i];
             if (level < item.level)
