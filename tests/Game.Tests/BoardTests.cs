@@ -4,7 +4,7 @@ using Xunit;
 
 public class BoardTests
 {
-    // J8 board: 16 cards, hero at (2,2), the score texts; the tutorial until "do not show again"
+    // Board: 16 cards, hero at (2,2), the score texts; the tutorial until "do not show again"
     [Fact]
     public void BoardHas16CardsAroundTheHeroAndTheTutorialUntilTicked()
     {
@@ -24,7 +24,7 @@ public class BoardTests
         Assert.DoesNotContain("Tutorial", Play.Screen());
     }
 
-    // J18 card info: a long press shows HP, armor, damage and tooltip; Touch or Escape closes it
+    // Card info: a long press shows HP, armor, damage and tooltip; Touch or Escape closes it
     [Fact]
     public void HoldingACardShowsItsInfoUntilTouchOrEscape()
     {
@@ -42,7 +42,7 @@ public class BoardTests
         Assert.DoesNotContain("MainDialog", screen);
     }
 
-    // J20 exit: Escape or the Exit button asks; Yes reports the scores and goes to the menu
+    // Exit: Escape or the Exit button asks; Yes reports the scores and goes to the menu
     [Fact]
     public void ExitAsksThenReportsTheScoresAndGoesToTheMenu()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J23: scene components on stand-in objects. Fields are set while inactive, so Awake sees them, as in a scene.
+// Scene components on stand-in objects. Fields are set while inactive, so Awake sees them, as in a scene.
 public class ComponentTests
 {
     static GameObject Fresh()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ConfigTests
 {
-    // J3 BGM toggle
+    // BGM toggle
     [Fact]
     public void BgmButtonStopsAndStartsTheMusic()
     {
@@ -19,7 +19,7 @@ public class ConfigTests
         Assert.Contains("sound: bgm=Sounds/bgm ", screen);
     }
 
-    // J4 sound-effects toggle: its own click still sounds, the others are muted while off
+    // Sound-effects toggle: its own click still sounds, the others are muted while off
     [Fact]
     public void SoundFxButtonMutesTheEffects()
     {
@@ -34,7 +34,7 @@ public class ConfigTests
         Assert.EndsWith("fx=Sounds/click\n", Play.Screen().ReplaceLineEndings("\n"));
     }
 
-    // J5 language: menu prompt, tooltips and stage texts follow the chosen language
+    // Language: menu prompt, tooltips and stage texts follow the chosen language
     [Fact]
     public void ChoosingEnglishShowsTheTextsInEnglish()
     {
@@ -49,7 +49,7 @@ public class ConfigTests
         Assert.Contains("\"Stage 1\"", Play.Screen());
     }
 
-    // J6 back and Escape: settings are saved and kept over a restart
+    // Back and Escape: settings are saved and kept over a restart
     [Fact]
     public void SettingsAreSavedOnBackAndKeptAfterARestart()
     {

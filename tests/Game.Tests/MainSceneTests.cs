@@ -47,7 +47,7 @@ public class MainSceneTests
     static string PropText(ICard card, string prop) =>
         GameObjectUtil.FindObjectInChildren(card.GameObject, prop).GetComponentInChildren<Text>().text;
 
-    // J9 fight
+    // Fight
     [Fact]
     public void J9_AMonsterTradesBlowsAndLeavesLootTheHeroWalksOnto()
     {
@@ -72,7 +72,7 @@ public class MainSceneTests
         Assert.Equal(index, hero.Index);
     }
 
-    // J10 tap refused
+    // Tap refused
     [Fact]
     public void J10_AFarOrBlockedCardOrATapWhileCardsMoveCostsNoTurn()
     {
@@ -102,7 +102,7 @@ public class MainSceneTests
         Assert.Equal("Sounds/miss", Fx().Last());
     }
 
-    // J11 moving
+    // Moving
     [Fact]
     public void J11_CollectingSlidesTheLineBehindOrTheBorderAndRefillsTheBoard()
     {
@@ -122,7 +122,7 @@ public class MainSceneTests
             Assert.True(stage.Cards.GetCard(new CellIndex(i / 4, i % 4)).View.IsVisible());
     }
 
-    // J12 items
+    // Items
     [Fact]
     public void J12_EachItemDoesItsWork()
     {
@@ -158,7 +158,7 @@ public class MainSceneTests
         Assert.IsType<ConsumeAntidote>(hero.Inventory.GetSlot(1));
     }
 
-    // J13 random card
+    // Random card
     [Fact]
     public void J13_ARandomCardSaysTheGoldIsShortThenPaysAndTurnsIntoItsSpawnType()
     {
@@ -180,7 +180,7 @@ public class MainSceneTests
         Assert.Equal(data.SpawnType, stage.Cards.GetCard(index).Type);
     }
 
-    // J14 blocker
+    // Blocker
     [Fact]
     public void J14_ABlockerCountsItsTurnsDownThenTheHeroWalksOntoIt()
     {
@@ -199,7 +199,7 @@ public class MainSceneTests
         Assert.Equal(index, stage.Cards.Hero.Index);
     }
 
-    // J15 boss (and J21: the first stage clear unlocks its achievement)
+    // Boss (and the first stage clear unlocks its achievement)
     [Fact]
     public void J15_TheBossComesWithItsBannerAndBeatingItRaisesTheLevel()
     {
@@ -223,7 +223,7 @@ public class MainSceneTests
         Assert.Equal(GVar.Game.BossClearImage, banner.transform.GetChild(0).GetComponent<Image>().sprite);
     }
 
-    // J16 inventory
+    // Inventory
     [Fact]
     public void J16_InventoryItemsAreUsedForATurnAndTheLockedSlotUnlocksForGold()
     {
@@ -252,7 +252,7 @@ public class MainSceneTests
         Assert.Equal(0, stage.Props.Gold);
     }
 
-    // J17 skills
+    // Skills
     [Fact]
     public void J17_SkipTurnThrowThroughSelectModeDashCooldownAndTooltip()
     {
@@ -297,7 +297,7 @@ public class MainSceneTests
         Assert.False(Play.Find("Skill2").GetComponent<Button>().interactable);
     }
 
-    // J19 death and retry
+    // Death and retry
     [Fact]
     public void J19_AtZeroHPTheBoardFreezesAndRetryStartsANewBoardWithAnAdEveryFifthTime()
     {
@@ -353,7 +353,7 @@ public class MainSceneTests
         Assert.Equal(dead + 2, Fx().Count(x => x == "Sounds/dead"));
     }
 
-    // J21 leaderboard and achievements (the stage clear one is in J15)
+    // Leaderboard and achievements (the stage clear one is in the boss test)
     [Fact]
     public void J21_ScoresReachTheServiceAndTheTopScoresShow()
     {
@@ -375,7 +375,7 @@ public class MainSceneTests
         Assert.Contains($"1. Player {score}", output.ToString());
     }
 
-    // J22 messages
+    // Messages
     [Fact]
     public void J22_MessagesFadeOutAndFloatersReturnToThePool()
     {

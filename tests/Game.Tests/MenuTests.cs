@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-    // J1 start
+    // Start
     [Fact]
     public void StartBuildsTheSingletonLoadsValidDataAndPlaysTheMusic()
     {
@@ -17,7 +17,7 @@ public class MenuTests
         Assert.Contains("bgm=Sounds/bgm", Play.Screen());
     }
 
-    // J2 menu: Single4x4 sets the game type, Config opens, Shop/Score are refused, Exit/Escape ask
+    // Menu: Single4x4 sets the game type, Config opens, Shop/Score are refused, Exit/Escape ask
     [Fact]
     public void MenuButtonsOpenTheirScenesAndExitAsksBeforeQuitting()
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 public class PrepareTests
 {
-    // J7 prepare: hero, ad badge and skill tooltip; Start, Back and Escape
+    // Prepare: hero, ad badge and skill tooltip; Start, Back and Escape
     [Fact]
     public void PrepareShowsTheHeroAndSkillTooltipThenStartsOrGoesBack()
     {

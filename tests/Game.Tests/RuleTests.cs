@@ -23,7 +23,7 @@ public class RuleTests
         return Play.Find<Stage>();
     }
 
-    // J9, J12: HP, armor and item stats.
+    // HP, armor and item stats.
     [Fact]
     public void CardStatFillsBaseFirstDrainsNewestOptionsFirstAndKeepsAKeptBase()
     {
@@ -68,7 +68,7 @@ public class RuleTests
         Assert.Equal(-10, free.value);
     }
 
-    // J11, J17: directions of moves and slides.
+    // Directions of moves and slides.
     [Fact]
     public void CellIndexUnitDirectionFollowsTheLongerAxisAndRotationsTurnAQuarter()
     {
@@ -84,7 +84,7 @@ public class RuleTests
         }
     }
 
-    // J8: the score panel's texts follow these events.
+    // The score panel's texts follow these events.
     [Fact]
     public void StagePropsFireOnChangesOnlyAndSubGoldRefusesMoreThanThereIs()
     {
@@ -107,7 +107,7 @@ public class RuleTests
         Assert.Equal(3, props.StageTurn);
     }
 
-    // J22: floaters and messages are timed by it.
+    // Floaters and messages are timed by it.
     [Fact]
     public void UpdaterRisesHoldsFallsAndFinishesUnlessLooping()
     {
@@ -131,7 +131,7 @@ public class RuleTests
         Assert.Equal(0.5f, loop.GetRatio(), 3);
     }
 
-    // J11: which card fills a cell.
+    // Which card fills a cell.
     [Fact]
     public void CardGroupPicksByAccumulatedDiceNeverAZeroWeightAndFallsBackToALowerGroup()
     {
@@ -159,7 +159,7 @@ public class RuleTests
         Assert.Equal(new[] { eCardType.Potion }, Tally(() => stage.PickRandom(waiting)).Keys);
     }
 
-    // J9: what a killed monster leaves.
+    // What a killed monster leaves.
     [Fact]
     public void LootGroupPicksByDiceNeverAZeroWeightAndFallsBackToALowerGroup()
     {
@@ -183,7 +183,7 @@ public class RuleTests
         Assert.False(loots.PickRandom(0).IsValid());
     }
 
-    // J15: the stage of a level.
+    // The stage of a level.
     [Fact]
     public void StageGroupGetsTheHighestLevelNotAboveTheOneAsked()
     {
@@ -195,7 +195,7 @@ public class RuleTests
         Assert.Equal(10, stages.GetLastLevel());
     }
 
-    // J16: the hero's inventory.
+    // The hero's inventory.
     [Fact]
     public void InventoryKeepsTheLockedSlotEmptyCountsItFullAndEmptiesASlotOnlyWhenUsed()
     {
@@ -218,7 +218,7 @@ public class RuleTests
         Assert.False(inventory.Use(0));
     }
 
-    // J2, J17, J18: Escape handlers come and go (EngineTests covers dispatch).
+    // Escape handlers come and go (EngineTests covers dispatch).
     [Fact]
     public void KeyEventDispatcherUnregistersOneHandlerOfAKeyOrAHandlerFromEveryKey()
     {
@@ -238,7 +238,7 @@ public class RuleTests
         Assert.Equal(new[] { "bKeyDown", "aKeyUp", "bKeyDown" }, heard);
     }
 
-    // J3..J6: settings kept over a restart.
+    // Settings kept over a restart.
     [Fact]
     public void GlobalConfigKeepsDefaultsForMissingKeysAndLoadsWhatItSaved()
     {
@@ -262,7 +262,7 @@ public class RuleTests
         Assert.Equal(1, loaded.GetLanguageIndex());
     }
 
-    // J15: harder cards (CardFactory.ChangeBalance) through the stage's own card creation.
+    // Harder cards (CardFactory.ChangeBalance) through the stage's own card creation.
     [Fact]
     public void CardFactoryScalesMonstersAndPoisonAfterABossSpawnAndOnTheLastLevel()
     {
@@ -292,7 +292,7 @@ public class RuleTests
         Assert.Equal(new[] { 2 }, Growth(eCardType.Poison));
     }
 
-    // J11: Stage's loot slides; gold (no blocker) in the cells that count, tapped as the host taps.
+    // Stage's loot slides; gold (no blocker) in the cells that count, tapped as the host taps.
     [Fact]
     public void CollectingSlidesTheLineBehindTheHeroOrAlongTheBorderItLeaves()
     {
